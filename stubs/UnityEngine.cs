@@ -352,7 +352,7 @@ namespace UnityEngine
                 if (script.enabled && script.gameObject.activeInHierarchy)
                     Call(script, "Update");
             var due = invokes.Where(i => i.at <= time + 1e-4).OrderBy(i => i.at).ToList();
-            invokes.RemoveAll(i => i.at <= time + 1e-4);
+            invokes.RemoveAll(due.Contains);
             foreach (var invoke in due)
                 Call(invoke.target, invoke.method);
             foreach (var coroutine in coroutines.ToList())
