@@ -1,8 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// Update calls PoliceLight every frame while Light2 is active, queuing one FalseLight per frame.
-/// policeLight therefore goes off about 2 s after Light2 does.
+/// Update calls PoliceLight every frame while Light2 is active, and each call puts the one pending
+/// FalseLight 2 s later. policeLight therefore goes off about 2 s after Light2 does.
 /// </summary>
 public class PoliceLightOnOff : MonoBehaviour
 {
@@ -34,6 +34,7 @@ public class PoliceLightOnOff : MonoBehaviour
 
             Debug.Log("Light2" + PuzzleGameObjectManager._instance.Light2.activeSelf);
         }
+        CancelInvoke("FalseLight");
         Invoke("FalseLight", 2.0f);
         
     }

@@ -89,6 +89,9 @@ namespace UnityEngine
         /// even if this object has been deactivated meanwhile.</summary>
         public void Invoke(string methodName, float time) => PlayerLoop.invokes.Add((PlayerLoop.time + time, this, methodName));
 
+        /// <summary>Drops this script's pending calls of that method.</summary>
+        public void CancelInvoke(string methodName) => PlayerLoop.invokes.RemoveAll(i => i.target == this && i.method == methodName);
+
         /// <summary>Runs the routine to its first yield now, then one step a frame while this
         /// object stays active.</summary>
         public void StartCoroutine(IEnumerator routine)

@@ -179,7 +179,7 @@ public class JobTests
     }
 
     [Fact]
-    public void The_police_light_shines_while_Light2_is_on()
+    public void The_police_light_shines_while_Light2_is_on_and_goes_off_2_s_after_it()
     {
         CompleteFirstCar();
         Type("wait 3");
@@ -187,6 +187,8 @@ public class JobTests
         Assert.NotNull(Shown("policeLight"));
         Type("wait 1.1");
         Assert.Null(Shown("Light2"));
+        Assert.NotNull(Shown("policeLight"));
+        Type("wait 2");
         Assert.Null(Shown("policeLight"));
     }
 
