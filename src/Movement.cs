@@ -183,7 +183,7 @@ public class Movement : MonoBehaviour
 
         // The first match resets countFilling to 0, so later iterations fail the check and the
         // celebration is scheduled only once.
-        for (int i = 0; i <= PuzzleGameObjectManager._instance.bottomElemetns.Length; i++)
+        for (int i = 0; i < PuzzleGameObjectManager._instance.bottomElemetns.Length; i++)
         {
 
             if (PuzzleGameObjectManager.countFilling == PuzzleGameObjectManager._instance.bottomElemetns.Length && PuzzleGameObjectManager._instance.puzzleObject[i].activeSelf == true)
