@@ -16,7 +16,7 @@ public class BalloonController : MonoBehaviour
 		}
 		else if(_instance != this)
 		{
-			DontDestroyOnLoad(gameObject);
+			Destroy(gameObject);
 		}
 	}
 	

@@ -23,7 +23,7 @@ public class LockButton : MonoBehaviour
         }
         else if (_instance != this)
         {
-            DontDestroyOnLoad(gameObject);
+            Destroy(gameObject);
         }
     }
     /// <summary>

@@ -14,7 +14,7 @@ public class PoliceLightOnOff : MonoBehaviour
         if (_instance == null)
             _instance = this;
         else if (_instance != null)
-            DontDestroyOnLoad(gameObject);
+            Destroy(gameObject);
     }
 
     // Update is called once per frame

@@ -24,6 +24,6 @@ public class PuzzleCompleteButtonIntractive : MonoBehaviour
         if (_instance == null)
             _instance = this;
         else if (_instance != this)
-            DontDestroyOnLoad(gameObject);
+            Destroy(gameObject);
     }
 }

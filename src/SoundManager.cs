@@ -14,6 +14,6 @@ public class SoundManager : MonoBehaviour
         if (_instance == null)
             _instance = this;
         else if (_instance != this)
-            DontDestroyOnLoad(gameObject);
+            Destroy(gameObject);
     }
 }
