@@ -110,13 +110,13 @@ public class LockButton : MonoBehaviour
     /// lockButtonFirst. isUnlocked is set only inside the loop, so an empty array leaves it
     /// unchanged.
     /// </summary>
-    public void LockReleseRequest(bool knm)
+    public void LockReleseRequest(bool unlocked)
     {
         for (int i = 0; i < lockButtonFirst.Length; i++)
         {
-            lockButtonFirst[i].SetActive(!knm);
-            interctableButtonFirst[i].GetComponent<Button>().interactable = knm;
-            isUnlocked = knm;
+            lockButtonFirst[i].SetActive(!unlocked);
+            interctableButtonFirst[i].GetComponent<Button>().interactable = unlocked;
+            isUnlocked = unlocked;
         }
 
     }
@@ -124,12 +124,12 @@ public class LockButton : MonoBehaviour
     /// <summary>
     /// Pairs lockButtonSecond with interctableButtonSecond by index, with the same length rule.
     /// </summary>
-    public void LockReleseRequestSecond(bool second)
+    public void LockReleseRequestSecond(bool unlocked)
     {
         for (int i = 0; i < lockButtonSecond.Length; i++)
         {
-            lockButtonSecond[i].SetActive(!second);
-            interctableButtonSecond[i].GetComponent<Button>().interactable = second;
+            lockButtonSecond[i].SetActive(!unlocked);
+            interctableButtonSecond[i].GetComponent<Button>().interactable = unlocked;
         }
 
     }

@@ -17,13 +17,13 @@ public class Movement : MonoBehaviour
     public static Movement _instance;
     Vector3 myOriginalPos;
     Vector3 initscale;
-    Vector2 init_anchoredSize;
+    Vector2 initSizeDelta;
 	public Transform target;
 	public float speed;
 
-    GameObject currentgameobject;
+    GameObject targetPuzzleObject;
     RectTransform rectTransform, rect;
-     int currentIndexs;
+     int currentAwardWordIndex;
     void Awake()
     {
         if (_instance == null)
@@ -40,7 +40,7 @@ public class Movement : MonoBehaviour
         // exactly these values.
         myOriginalPos=transform.position;
         initscale=transform.localScale;
-        init_anchoredSize= this.gameObject.GetComponent<Image>().rectTransform.sizeDelta;
+        initSizeDelta= this.gameObject.GetComponent<Image>().rectTransform.sizeDelta;
     }
 
 
@@ -53,7 +53,7 @@ public class Movement : MonoBehaviour
         AddBoxcolliders();
         myOriginalPos = transform.position;
         initscale = transform.localScale;
-        init_anchoredSize = this.gameObject.GetComponent<Image>().rectTransform.sizeDelta;
+        initSizeDelta = this.gameObject.GetComponent<Image>().rectTransform.sizeDelta;
     }
 
 
@@ -66,14 +66,14 @@ public class Movement : MonoBehaviour
     {
         transform.localScale=initscale;
         gameObject.transform.position=myOriginalPos;
-        this.gameObject.GetComponent<Image>().rectTransform.sizeDelta=init_anchoredSize;
+        this.gameObject.GetComponent<Image>().rectTransform.sizeDelta=initSizeDelta;
         AddBoxcolliders();
     }
     /// <summary>
     /// On press the piece takes the size of the gamePlayElements entry with the same tag and
     /// remembers the matching puzzleObject as its snap target. The loop runs to
     /// bottomElemetns.Length, so the other two arrays must be at least that long. With no tag
-    /// match, currentgameobject keeps its previous value.
+    /// match, targetPuzzleObject keeps its previous value.
     /// </summary>
     private void OnMouseDown()
     {
@@ -83,7 +83,7 @@ public class Movement : MonoBehaviour
             if (gameObject.tag == PuzzleGameObjectManager._instance.gamePlayElements[i].tag)
             {
                 GetComponent<RectTransform>().sizeDelta = PuzzleGameObjectManager._instance.gamePlayElements[i].GetComponent<RectTransform>().sizeDelta;
-                currentgameobject = PuzzleGameObjectManager._instance.puzzleObject[i];
+                targetPuzzleObject = PuzzleGameObjectManager._instance.puzzleObject[i];
             }
         }
 
@@ -131,7 +131,7 @@ public class Movement : MonoBehaviour
             StartCoroutine(MoveToStartPosition());
             // Scale and size snap back at once while the position animates.
             this.gameObject.transform.localScale=initscale;
-            this.gameObject.GetComponent<Image>().rectTransform.sizeDelta= init_anchoredSize;
+            this.gameObject.GetComponent<Image>().rectTransform.sizeDelta= initSizeDelta;
         }
 
         CollisionDetection.isEnterCollision=false;
@@ -178,7 +178,7 @@ public class Movement : MonoBehaviour
 
         gameObject.GetComponent<BoxCollider2D>().isTrigger = true;
 
-        float distance = Vector3.Distance(transform.position, currentgameobject.transform.position);
+        float distance = Vector3.Distance(transform.position, targetPuzzleObject.transform.position);
         float speed = 100;
 
         // The first match resets countFilling to 0, so later iterations fail the check and the
@@ -226,9 +226,9 @@ public class Movement : MonoBehaviour
         {
 
             float step = speed * Time.deltaTime;
-            transform.position = Vector3.MoveTowards(transform.position, currentgameobject.transform.position, step);
+            transform.position = Vector3.MoveTowards(transform.position, targetPuzzleObject.transform.position, step);
 
-            distance = Vector3.Distance(transform.position, currentgameobject.transform.position);
+            distance = Vector3.Distance(transform.position, targetPuzzleObject.transform.position);
 
             if (distance < 0.1f)
             {
@@ -252,7 +252,7 @@ public class Movement : MonoBehaviour
         if (this.gameObject.GetComponent<BoxCollider2D>() == null)
         {
             this.gameObject.AddComponent<BoxCollider2D>();
-            this.gameObject.GetComponent<BoxCollider2D>().size = new Vector2(this.gameObject.GetComponent<Image>().rectTransform.sizeDelta.x,  this.gameObject.GetComponent<Image>().rectTransform.sizeDelta.y);
+            this.gameObject.GetComponent<BoxCollider2D>().size = this.gameObject.GetComponent<Image>().rectTransform.sizeDelta;
         }
     }
 
@@ -364,10 +364,9 @@ public class Movement : MonoBehaviour
 
         // The max is exclusive, so a length of 5 gives 0 to 4. The previous word is hidden first,
         // and the same word can be picked again.
-        int rndm = Random.Range(0, SoundManager._instance.giveAwardWords.Length);
-        SoundManager._instance.giveAwardWords[currentIndexs ].SetActive(false);
-        currentIndexs = rndm;
-        SoundManager._instance.giveAwardWords[currentIndexs].SetActive(true);
+        SoundManager._instance.giveAwardWords[currentAwardWordIndex].SetActive(false);
+        currentAwardWordIndex = Random.Range(0, SoundManager._instance.giveAwardWords.Length);
+        SoundManager._instance.giveAwardWords[currentAwardWordIndex].SetActive(true);
 
 
         #region button active
@@ -415,7 +414,7 @@ public class Movement : MonoBehaviour
 
         }
         transform.localScale = initscale;
-        this.gameObject.GetComponent<Image>().rectTransform.sizeDelta = init_anchoredSize;
+        this.gameObject.GetComponent<Image>().rectTransform.sizeDelta = initSizeDelta;
 
         this.gameObject.SetActive(true);
         AddBoxcolliders();

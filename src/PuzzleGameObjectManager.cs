@@ -68,9 +68,9 @@ public class PuzzleGameObjectManager : MonoBehaviour
 
     }
 
-    public void SetSound(bool whatisit)
+    public void SetSound(bool isVoice)
     {
-        if (whatisit)
+        if (isVoice)
         {
         }
     }
