@@ -51,7 +51,7 @@ public class LockButton : MonoBehaviour
         {
             PlayerPrefs.SetInt("LevelSecondUnlocked", 2);
         }
-        Debug.Log("PlayerPrefs.GetInt(LevelsUnlocked) = " + PlayerPrefs.GetInt("LevelSecondUnlocked"));
+        Debug.Log("PlayerPrefs.GetInt(LevelSecondUnlocked) = " + PlayerPrefs.GetInt("LevelSecondUnlocked"));
         if (PlayerPrefs.GetInt("LevelSecondUnlocked") == 2)
         {
             LockReleseRequestSecond(false);
